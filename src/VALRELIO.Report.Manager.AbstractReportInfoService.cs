@@ -73,11 +73,6 @@ using VALRELIO.Runtime.WebUI.Controllers;
 				}
 			}
 				
-				[Business("VALRELIO.Report.Manager.ReportInfo",MetadataRuntimeType.ServiceType)]
-				public class ReportInfoService : AbstractReportInfoService {
-						protected ReportInfoService() : base("VALRELIO.Report.Manager.ReportInfo") {}
-			protected ReportInfoService(string entityName) : base(entityName) {}
-						}
 				
 			}
 		}

@@ -10,9 +10,6 @@ using VALRELIO.Runtime.Metadata.Model.Query;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.DataObject;
 using VALRELIO.Runtime.Common;
-using VALRELIO.Report.DS.Biz;
-using VALRELIO.Report.DS.Biz.Common;
-using VALRELIO.Report.DS.Biz.Facade.DSService.SqlBuilder;
 
 namespace VALRELIO.Report.Biz.Facade {
     /// <summary>

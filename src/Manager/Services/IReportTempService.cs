@@ -1,0 +1,16 @@
+using VALRELIO.Runtime.Core.Loaders;
+using VALRELIO.Runtime.Biz.Service;
+using VALRELIO.Report.Manager.Entities;
+
+namespace VALRELIO.Report.Manager.Services
+{
+    /// <summary>
+    /// VALRELIO.Report.Manager.ReportTemp服务接口
+    /// </summary>
+    [Version("1.0.0.0")]
+    [Generated]
+    [Business("VALRELIO.Report.Manager.ReportTemp", MetadataRuntimeType.Java)]
+    public interface IReportTempService : IBaseEntityService<long, ReportTemp>
+    {
+    }
+}

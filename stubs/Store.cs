@@ -1,0 +1,298 @@
+// Platform stand-in (part 4 of shared/design.md): the ORM's services, criteria and utilities over
+// SQLite. A table per entity, named by the last part of its metadata name; a column per property.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using VALRELIO.Runtime.Biz.Query;
+using VALRELIO.Runtime.Core.Loaders;
+using VALRELIO.Runtime.DataObject.Entity;
+
+namespace VALRELIO.Runtime.Biz.Service
+{
+    public interface IBusinessService { }
+
+    public interface IBaseEntityService<K, T> : IBusinessService where T : IEntity
+    {
+        string DataSourceName { get; }
+        T GetEntity(K key);
+        T GetEntity(KeyCriteria<K> key);
+        long InsertEntity(T entity);
+        long SaveChanges(T entity);
+        int UpdateEntity(T entity);
+        int DeleteEntity(K key);
+        int DeleteEntity(KeyCriteria<K> key);
+        int GetEntityListCount(Criteria criteria);
+    }
+
+    /// <summary>What VALRELIOService.DeleteEntityByFilter needs of any entity service.</summary>
+    public interface IEntityNamed
+    {
+        string EntityName { get; }
+    }
+
+    public abstract class BaseEntityService<K, T> : IBaseEntityService<K, T>, IEntityNamed where T : IEntity
+    {
+        protected BaseEntityService(string entityName) { EntityName = entityName; }
+
+        public string EntityName { get; private set; }
+
+        public string DataSourceName { get { return "default"; } }
+
+        public T GetEntity(K key) { return GetEntity(new KeyCriteria<K>(key)); }
+
+        public virtual T GetEntity(KeyCriteria<K> key) { throw new NotImplementedException(Pending.Store); }
+
+        public virtual long InsertEntity(T entity) { throw new NotImplementedException(Pending.Store); }
+
+        public virtual long SaveChanges(T entity) { throw new NotImplementedException(Pending.Store); }
+
+        public virtual int UpdateEntity(T entity) { throw new NotImplementedException(Pending.Store); }
+
+        protected virtual int DeleteEntity(KeyCriteria<K> key) { throw new NotImplementedException(Pending.Store); }
+
+        int IBaseEntityService<K, T>.DeleteEntity(K key) { return DeleteEntity(new KeyCriteria<K>(key)); }
+
+        int IBaseEntityService<K, T>.DeleteEntity(KeyCriteria<K> key) { return DeleteEntity(key); }
+
+        public virtual int GetEntityListCount(Criteria criteria) { throw new NotImplementedException(Pending.Store); }
+    }
+
+    public abstract class VALRELIOService : IBusinessService
+    {
+        protected abstract string GetMetadataName();
+
+        public static int DeleteEntityByFilter(IBusinessService service, Filter filter) { throw new NotImplementedException(Pending.Store); }
+    }
+
+    public interface IQueryService : IBusinessService
+    {
+        IList GetEntityList(Criteria criteria);
+        IPagedList GetPagedEntityList(Criteria criteria, int pageSize, int pageIndex, bool count);
+    }
+
+    /// <summary>The service of a query view.</summary>
+    public class QueryService : IQueryService, IEntityNamed
+    {
+        public QueryService(string entityName) { EntityName = entityName; }
+        public string EntityName { get; private set; }
+        public IList GetEntityList(Criteria criteria) { throw new NotImplementedException(Pending.Store); }
+        public IPagedList GetPagedEntityList(Criteria criteria, int pageSize, int pageIndex, bool count) { throw new NotImplementedException(Pending.Store); }
+    }
+
+    /// <summary>Finds the classes of entities and services by their metadata name and type.</summary>
+    public static class EntityTypes
+    {
+        private static IEnumerable<Type> AllTypes()
+        {
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (assembly.IsDynamic) continue;
+                Type[] types;
+                try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                foreach (var t in types) yield return t;
+            }
+        }
+
+        public static string MetadataName(Type type)
+        {
+            var business = (BusinessAttribute)Attribute.GetCustomAttribute(type, typeof(BusinessAttribute), false);
+            return business == null ? null : business.MetadataName;
+        }
+
+        /// <summary>The entity class of a metadata name, or null.</summary>
+        public static Type Entity(string metadataName)
+        {
+            return AllTypes().FirstOrDefault(t => typeof(IEntity).IsAssignableFrom(t) && !t.IsAbstract && MetadataName(t) == metadataName);
+        }
+
+        internal static Type Implementation(Type type)
+        {
+            return AllTypes().FirstOrDefault(t => !t.IsAbstract && !t.IsInterface && type.IsAssignableFrom(t));
+        }
+
+        internal static Type Service(string metadataName)
+        {
+            return AllTypes().FirstOrDefault(t => !t.IsAbstract && !t.IsInterface && typeof(IBusinessService).IsAssignableFrom(t) && MetadataName(t) == metadataName);
+        }
+    }
+
+    /// <summary>An interface resolves to the class that implements it, one instance each; a metadata
+    /// name to that entity's service, or to the query view's service.</summary>
+    public static class ServiceFactory
+    {
+        private static readonly Dictionary<object, object> instances = new Dictionary<object, object>();
+
+        private static object Create(Type type)
+        {
+            return Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[0], null);
+        }
+
+        public static T GetService<T>() where T : class
+        {
+            lock (instances)
+            {
+                object service;
+                if (!instances.TryGetValue(typeof(T), out service))
+                {
+                    var type = EntityTypes.Implementation(typeof(T));
+                    if (type == null) throw new InvalidOperationException("No service implements " + typeof(T).FullName);
+                    instances[typeof(T)] = service = Create(type);
+                }
+                return (T)service;
+            }
+        }
+
+        public static object GetService(string metadataName)
+        {
+            lock (instances)
+            {
+                object service;
+                if (!instances.TryGetValue(metadataName, out service))
+                {
+                    var type = EntityTypes.Service(metadataName);
+                    if (type != null) service = Create(type);
+                    else if (EntityTypes.Entity(metadataName) != null) service = new QueryService(metadataName);
+                    else throw new InvalidOperationException("No service for " + metadataName);
+                    instances[metadataName] = service;
+                }
+                return service;
+            }
+        }
+    }
+}
+
+namespace VALRELIO.Runtime.Biz.Query
+{
+    public class KeyCriteria<K>
+    {
+        public KeyCriteria(K key) { Key = key; }
+        public K Key { get; private set; }
+    }
+
+    /// <summary>A condition on properties: a leaf (property, operator, value) or two joined by AND.</summary>
+    public class Filter
+    {
+        public string Property { get; private set; }
+        public string Operator { get; private set; }
+        public object Value { get; private set; }
+        public Filter Left { get; private set; }
+        public Filter Right { get; private set; }
+
+        public Filter(string property, string op, object value) { Property = property; Operator = op; Value = value; }
+
+        private Filter(Filter left, Filter right) { Left = left; Right = right; }
+
+        public static Filter Equal(string property, object value) { return new Filter(property, "=", value); }
+
+        public static Filter NotEqual(string property, object value) { return new Filter(property, "<>", value); }
+
+        public static Filter operator &(Filter left, Filter right)
+        {
+            if (left == null) return right;
+            if (right == null) return left;
+            return new Filter(left, right);
+        }
+    }
+
+    public class Criteria : IExtendConditionInfo
+    {
+        public Filter Filter { get; private set; }
+        public void SetFilter(Filter filter) { Filter = filter; }
+
+        /// <summary>Joins that conditions added (the permission stand-in adds none).</summary>
+        public string JoinSneppet { get { return string.Empty; } }
+
+        public object ToQuery(VALRELIO.Runtime.Metadata.Model.Query.IQueryEntityInfo queryEntity, bool withKey, string dataSourceName)
+        {
+            throw new NotImplementedException(Pending.Runtime);
+        }
+    }
+
+    public interface IExtendConditionInfo
+    {
+        string JoinSneppet { get; }
+    }
+
+    public interface IPlainQuery
+    {
+        Condition Condition { get; }
+    }
+
+    /// <summary>A criteria's condition, written as GSql over a query entity's columns.</summary>
+    public class Condition
+    {
+        public string ToGSQLString(VALRELIO.Runtime.Metadata.Model.Query.IQueryEntityInfo queryEntity)
+        {
+            throw new NotImplementedException(Pending.Runtime);
+        }
+    }
+
+    public interface IPagedList : IList
+    {
+        long TotalCount { get; }
+    }
+
+    public class QueryCondition
+    {
+        public string Property { get; set; }
+        public string Operator { get; set; }
+        public object Value { get; set; }
+    }
+
+    /// <summary>The grid's query: which view, the page (Size 0: all rows) and its conditions.</summary>
+    public class QueryPlan
+    {
+        public QueryPlan() { Conditions = new List<QueryCondition>(); }
+        public string QueryEntity { get; set; }
+        public int Size { get; set; }
+        public int Index { get; set; }
+        public List<QueryCondition> Conditions { get; set; }
+    }
+
+    public class CriteriaBuilder
+    {
+        private readonly QueryPlan plan;
+        public CriteriaBuilder(QueryPlan plan) { this.plan = plan; }
+
+        public Criteria ToCriteria()
+        {
+            Filter filter = null;
+            foreach (var c in plan.Conditions ?? new List<QueryCondition>())
+                filter &= new Filter(c.Property, string.IsNullOrEmpty(c.Operator) ? "=" : c.Operator, c.Value);
+            var criteria = new Criteria();
+            criteria.SetFilter(filter);
+            return criteria;
+        }
+    }
+}
+
+namespace VALRELIO.Runtime.EntityService.Query
+{
+    public enum ProjectionMode { Include, Exclude }
+
+    public class ProjectionLookup
+    {
+        public ProjectionLookup() { Projections = new List<KeyValuePair<ProjectionMode, string>>(); }
+        public List<KeyValuePair<ProjectionMode, string>> Projections { get; private set; }
+        public void AddProjection(ProjectionMode mode, string path, string property)
+        {
+            Projections.Add(new KeyValuePair<ProjectionMode, string>(mode, string.IsNullOrEmpty(path) ? property : path + "." + property));
+        }
+    }
+}
+
+namespace VALRELIO.Runtime.EntityService
+{
+    using VALRELIO.Runtime.EntityService.Query;
+
+    public static class EntityServiceUtils
+    {
+        public static long GetNextSequence(string name) { throw new NotImplementedException(Pending.Store); }
+
+        public static void ExpandLobProperties(string dataSourceName, IEntity entity, params string[] properties) { throw new NotImplementedException(Pending.Store); }
+
+        public static T SelectEntity<T>(string dataSourceName, IEntityKey key, ProjectionLookup projection) where T : IEntity { throw new NotImplementedException(Pending.Store); }
+    }
+}
