@@ -1,5 +1,8 @@
 // Platform stand-in (part 6 of shared/design.md): GSql, the platform's generic SQL written over
 // metadata names, its dialects, and the named SQL executor.
+// GSql here: SQL whose tables are metadata names in braces ({VALRELIO.Report.Test.ReportTestUser}),
+// whose parameters are :name, and whose literals come from GSqlDialect.Literal. A dialect turns a
+// metadata name into its table (the name's last part) and :name into its own parameter marker.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +21,26 @@ namespace VALRELIO.Runtime.GSql.Dialect
     public interface IDialect
     {
         string TranslateGSql(string gsql);
+    }
+
+    public abstract class GSqlDialect : IDialect
+    {
+        /// <summary>The one literal function: text quoted with its quotes doubled, numbers as they
+        /// are, booleans as 1 or 0, enums by their value, dates as quoted ISO text, null as NULL.</summary>
+        public static string Literal(object value)
+        {
+            if (value == null) return "NULL";
+            if (value is bool) return (bool)value ? "1" : "0";
+            var item = value as VALRELIO.Runtime.DataObject.Enums.VALRELIOEnum;
+            if (item != null) value = item.Value;
+            if (value is DateTime) value = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            if (value is sbyte || value is byte || value is short || value is ushort || value is int || value is uint
+                || value is long || value is ulong || value is decimal || value is double || value is float)
+                return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            return "'" + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture).Replace("'", "''") + "'";
+        }
+
+        public abstract string TranslateGSql(string gsql);
     }
 }
 

@@ -196,37 +196,10 @@ namespace VALRELIO.Runtime.Biz.Query
         }
     }
 
-    public class Criteria : IExtendConditionInfo
+    public partial class Criteria
     {
         public Filter Filter { get; private set; }
         public void SetFilter(Filter filter) { Filter = filter; }
-
-        /// <summary>Joins that conditions added (the permission stand-in adds none).</summary>
-        public string JoinSneppet { get { return string.Empty; } }
-
-        public object ToQuery(VALRELIO.Runtime.Metadata.Model.Query.IQueryEntityInfo queryEntity, bool withKey, string dataSourceName)
-        {
-            throw new NotImplementedException(Pending.Runtime);
-        }
-    }
-
-    public interface IExtendConditionInfo
-    {
-        string JoinSneppet { get; }
-    }
-
-    public interface IPlainQuery
-    {
-        Condition Condition { get; }
-    }
-
-    /// <summary>A criteria's condition, written as GSql over a query entity's columns.</summary>
-    public class Condition
-    {
-        public string ToGSQLString(VALRELIO.Runtime.Metadata.Model.Query.IQueryEntityInfo queryEntity)
-        {
-            throw new NotImplementedException(Pending.Runtime);
-        }
     }
 
     public interface IPagedList : IList
