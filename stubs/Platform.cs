@@ -2,6 +2,7 @@
 // tree, portal pages and AccessGate, over the platform's own tables in the same SQLite file.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using VALRELIO.Runtime.Biz.Query;
 using VALRELIO.Runtime.Biz.Service;
@@ -80,9 +81,17 @@ namespace VALRELIO.Services.Common.Services
     {
         protected ModuleTreeService() : base("VALRELIO.Services.Common.ModuleTree") { }
 
+        /// <summary>The nodes below fullCode (all nodes for none) whose kind is nodeType (any for null), down
+        /// to level levels below it (-1: all levels), whose name holds name (any for null); by FullCode.</summary>
         public IList<ModuleTree> QueryModuleTreeByFilter(string fullCode, int level, string name, string nodeType)
         {
-            throw new NotImplementedException(Pending.Store);
+            string prefix = string.IsNullOrEmpty(fullCode) ? "" : fullCode + ".";
+            int depth = prefix.Split('.').Length - 1;
+            var filter = nodeType == null ? null : Filter.Equal("NodeType", nodeType);
+            var nodes = EntityStore.Run(c => (List<ModuleTree>)EntityStore.View(c, typeof(ModuleTree), filter, 0, 0, new List<ModuleTree>()));
+            return nodes.Where(n => n.FullCode != null && n.FullCode.StartsWith(prefix, StringComparison.Ordinal)
+                    && (level < 0 || n.FullCode.Split('.').Length - depth <= level) && (string.IsNullOrEmpty(name) || (n.Name ?? "").Contains(name)))
+                .OrderBy(n => n.FullCode, StringComparer.Ordinal).ToList();
         }
     }
 }
@@ -110,9 +119,30 @@ namespace VALRELIO.Portal.Service
     /// <summary>Portal pages in the platform's PortalPage table.</summary>
     public class PageService : IPageService
     {
-        public bool IsExistPage(string pageCode) { throw new NotImplementedException(Pending.Store); }
-        public bool RegisterPage(IList<PageInfo> pages) { throw new NotImplementedException(Pending.Store); }
-        public bool UnRegisterPage(string[] pageCodes) { throw new NotImplementedException(Pending.Store); }
+        public bool IsExistPage(string pageCode)
+        {
+            return EntityStore.Run(c => Convert.ToInt64(EntityStore.Scalar(c, "SELECT COUNT(*) FROM PortalPage WHERE PageCode = @p0", pageCode)) > 0);
+        }
+
+        /// <summary>Adds the pages; a page code already registered fails the whole call.</summary>
+        public bool RegisterPage(IList<PageInfo> pages)
+        {
+            return EntityStore.InTransaction(c =>
+            {
+                foreach (var page in pages)
+                    EntityStore.Execute(c, "INSERT INTO PortalPage (PageCode, Url, BizFullCode, PageName, PageDescription) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                        page.PageCode, page.Url, page.BizFullCode, Text(page.PageName), Text(page.PageDescription));
+                return true;
+            });
+        }
+
+        /// <summary>Removes the pages; true when every one of them was there.</summary>
+        public bool UnRegisterPage(string[] pageCodes)
+        {
+            return EntityStore.InTransaction(c => pageCodes.Count(code => EntityStore.Execute(c, "DELETE FROM PortalPage WHERE PageCode = @p0", code) > 0) == pageCodes.Length);
+        }
+
+        private static string Text(IMultilingualField field) { return field == null ? null : field.ToString(); }
     }
 
     public static class PortalServiceFactory
@@ -139,9 +169,13 @@ namespace VALRELIO.Services.AccessGate.Api
 
         public NetType CurrentNetType { get { return NetType.Intranet; } }
 
+        /// <summary>The report server's address from the ReportServerAddress setting; none when it is empty.</summary>
         public List<IpPort> GetWellKnownServiceAddr(WellKnownService service, NetType netType)
         {
-            throw new NotImplementedException(Pending.Store);
+            string address = VALRELIO.Runtime.Config.VALRELIOConfigurationManager.Get("ReportServerAddress");
+            var addresses = new List<IpPort>();
+            if (service == WellKnownService.VALRELIOReport && !string.IsNullOrEmpty(address)) addresses.Add(new IpPort { AbsoluteUri = new Uri(address) });
+            return addresses;
         }
     }
 }

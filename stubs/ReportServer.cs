@@ -2,9 +2,15 @@
 // uploaded template. HTTP on the ReportServerAddress: GET .../test.png answers 200; GET
 // .../raqServlet?tempId=N reads row N of ReportTemp and tells the template's data sets and parameters.
 using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using Mono.Data.Sqlite;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using VALRELIO.Runtime.Core.Databases;
 
 namespace VALRELIO.ReportServer
 {
@@ -31,7 +37,8 @@ namespace VALRELIO.ReportServer
             {
                 HttpListenerContext context;
                 try { context = listener.GetContext(); } catch (Exception) { return; }
-                try { Answer(context); } catch (Exception) { context.Response.StatusCode = 500; }
+                try { Answer(context); }
+                catch (Exception e) { context.Response.StatusCode = 500; Console.Error.WriteLine("Report server stand-in: " + e); }
                 context.Response.Close();
             }
         }
@@ -48,7 +55,43 @@ namespace VALRELIO.ReportServer
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
         }
 
-        private static string ReadTemplate(long tempId) { throw new NotImplementedException(Pending.Store); }
+        /// <summary>The template's data sets and parameters, from the ReportTemp row read straight from the
+        /// database file; {"success":false,"msg":...} when the row is missing or its content does not parse.</summary>
+        private static string ReadTemplate(long tempId)
+        {
+            byte[] content;
+            using (var connection = SqliteDatabase.Open())
+            using (var command = new SqliteCommand("SELECT TempContent FROM ReportTemp WHERE ID = @id", connection))
+            {
+                command.Parameters.Add(new SqliteParameter("@id", tempId));
+                content = command.ExecuteScalar() as byte[];
+            }
+            JObject answer;
+            if (content == null) answer = Failure("No template with tempId " + tempId);
+            else
+            {
+                try
+                {
+                    var template = JToken.Parse(Encoding.UTF8.GetString(content)) as JObject;
+                    if (template == null) answer = Failure("The template is not a JSON object");
+                    else answer = new JObject { { "success", true }, { "dsJson", List(template, "dsJson") }, { "paramJson", List(template, "paramJson") } };
+                }
+                catch (JsonException e) { answer = Failure("The template does not parse: " + e.Message); }
+                catch (InvalidDataException e) { answer = Failure(e.Message); }
+            }
+            return answer.ToString(Formatting.None);
+        }
+
+        private static JArray List(JObject template, string name)
+        {
+            var token = template[name];
+            if (token == null || token.Type == JTokenType.Null) return new JArray();
+            var list = token as JArray;
+            if (list == null || list.Any(t => t.Type != JTokenType.Object)) throw new InvalidDataException("The template's " + name + " is not a list of objects");
+            return list;
+        }
+
+        private static JObject Failure(string message) { return new JObject { { "success", false }, { "msg", message } }; }
 
         public void Dispose() { listener.Close(); }
     }

@@ -42,28 +42,53 @@ namespace VALRELIO.Runtime.Biz.Service
 
         public T GetEntity(K key) { return GetEntity(new KeyCriteria<K>(key)); }
 
-        public virtual T GetEntity(KeyCriteria<K> key) { throw new NotImplementedException(Pending.Store); }
+        public virtual T GetEntity(KeyCriteria<K> key)
+        {
+            return EntityStore.Run(c => (T)EntityStore.Load(c, typeof(T), Convert.ToInt64(key.Key), new Dictionary<string, IEntity>()));
+        }
 
-        public virtual long InsertEntity(T entity) { throw new NotImplementedException(Pending.Store); }
+        public virtual long InsertEntity(T entity)
+        {
+            int count = 0;
+            return EntityStore.InTransaction(c => EntityStore.Insert(c, entity, null, 0, ref count));
+        }
 
-        public virtual long SaveChanges(T entity) { throw new NotImplementedException(Pending.Store); }
+        public virtual long SaveChanges(T entity)
+        {
+            return EntityStore.InTransaction(c => { int count = 0; EntityStore.Save(c, entity, null, 0, ref count); return (long)count; });
+        }
 
-        public virtual int UpdateEntity(T entity) { throw new NotImplementedException(Pending.Store); }
+        public virtual int UpdateEntity(T entity)
+        {
+            return EntityStore.InTransaction(c => EntityStore.UpdateRow(c, entity, EntityModel.For(entity.GetType()), null, 0));
+        }
 
-        protected virtual int DeleteEntity(KeyCriteria<K> key) { throw new NotImplementedException(Pending.Store); }
+        protected virtual int DeleteEntity(KeyCriteria<K> key)
+        {
+            return EntityStore.InTransaction(c => EntityStore.Delete(c, EntityModel.For(typeof(T)), Convert.ToInt64(key.Key)));
+        }
 
         int IBaseEntityService<K, T>.DeleteEntity(K key) { return DeleteEntity(new KeyCriteria<K>(key)); }
 
         int IBaseEntityService<K, T>.DeleteEntity(KeyCriteria<K> key) { return DeleteEntity(key); }
 
-        public virtual int GetEntityListCount(Criteria criteria) { throw new NotImplementedException(Pending.Store); }
+        public virtual int GetEntityListCount(Criteria criteria)
+        {
+            return (int)EntityStore.Run(c => EntityStore.Count(c, typeof(T), criteria == null ? null : criteria.Filter));
+        }
     }
 
     public abstract class VALRELIOService : IBusinessService
     {
         protected abstract string GetMetadataName();
 
-        public static int DeleteEntityByFilter(IBusinessService service, Filter filter) { throw new NotImplementedException(Pending.Store); }
+        public static int DeleteEntityByFilter(IBusinessService service, Filter filter)
+        {
+            var named = service as IEntityNamed;
+            var type = named == null ? null : EntityTypes.Entity(named.EntityName);
+            if (type == null) throw new ArgumentException("Not an entity's service: " + service);
+            return EntityStore.InTransaction(c => EntityStore.DeleteWhere(c, type, filter));
+        }
     }
 
     public interface IQueryService : IBusinessService
@@ -77,8 +102,36 @@ namespace VALRELIO.Runtime.Biz.Service
     {
         public QueryService(string entityName) { EntityName = entityName; }
         public string EntityName { get; private set; }
-        public IList GetEntityList(Criteria criteria) { throw new NotImplementedException(Pending.Store); }
-        public IPagedList GetPagedEntityList(Criteria criteria, int pageSize, int pageIndex, bool count) { throw new NotImplementedException(Pending.Store); }
+        private Type EntityType
+        {
+            get
+            {
+                var type = EntityTypes.Entity(EntityName);
+                if (type == null) throw new InvalidOperationException("No class for " + EntityName);
+                return type;
+            }
+        }
+
+        public IList GetEntityList(Criteria criteria)
+        {
+            var type = EntityType;
+            return EntityStore.Run(c => EntityStore.View(c, type, criteria == null ? null : criteria.Filter, 0, 0,
+                (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type))));
+        }
+
+        /// <summary>Page pageIndex (from 0) of pageSize rows; TotalCount counts all rows when count is asked, else the page's.</summary>
+        public IPagedList GetPagedEntityList(Criteria criteria, int pageSize, int pageIndex, bool count)
+        {
+            var type = EntityType;
+            var filter = criteria == null ? null : criteria.Filter;
+            return EntityStore.Run(c =>
+            {
+                var page = (IPagedList)Activator.CreateInstance(typeof(PagedList<>).MakeGenericType(type), true);
+                EntityStore.View(c, type, filter, pageSize, pageSize * Math.Max(pageIndex, 0), page);
+                page.GetType().GetProperty("TotalCount").SetValue(page, count ? EntityStore.Count(c, type, filter) : page.Count);
+                return page;
+            });
+        }
     }
 
     /// <summary>Finds the classes of entities and services by their metadata name and type.</summary>
@@ -104,8 +157,19 @@ namespace VALRELIO.Runtime.Biz.Service
         /// <summary>The entity class of a metadata name, or null.</summary>
         public static Type Entity(string metadataName)
         {
-            return AllTypes().FirstOrDefault(t => typeof(IEntity).IsAssignableFrom(t) && !t.IsAbstract && MetadataName(t) == metadataName);
+            lock (entities)
+            {
+                Type type;
+                if (metadataName == null || !entities.TryGetValue(metadataName, out type))
+                {
+                    type = AllTypes().FirstOrDefault(t => typeof(IEntity).IsAssignableFrom(t) && !t.IsAbstract && MetadataName(t) == metadataName);
+                    if (type != null) entities[metadataName] = type;
+                }
+                return type;
+            }
         }
+
+        private static readonly Dictionary<string, Type> entities = new Dictionary<string, Type>();
 
         internal static Type Implementation(Type type)
         {
@@ -258,14 +322,30 @@ namespace VALRELIO.Runtime.EntityService.Query
 
 namespace VALRELIO.Runtime.EntityService
 {
+    using VALRELIO.Runtime.Biz.Service;
     using VALRELIO.Runtime.EntityService.Query;
 
     public static class EntityServiceUtils
     {
-        public static long GetNextSequence(string name) { throw new NotImplementedException(Pending.Store); }
+        public static long GetNextSequence(string name)
+        {
+            return EntityStore.InTransaction(c => EntityStore.NextSequence(c, name));
+        }
 
-        public static void ExpandLobProperties(string dataSourceName, IEntity entity, params string[] properties) { throw new NotImplementedException(Pending.Store); }
+        /// <summary>Loads the named LOB properties of the entity (by its key) into its bag.</summary>
+        public static void ExpandLobProperties(string dataSourceName, IEntity entity, params string[] properties)
+        {
+            EntityStore.Run(c => { EntityStore.ExpandLobs(c, entity, properties ?? new string[0]); return 0; });
+        }
 
-        public static T SelectEntity<T>(string dataSourceName, IEntityKey key, ProjectionLookup projection) where T : IEntity { throw new NotImplementedException(Pending.Store); }
+        /// <summary>One row's non-LOB columns, Include projections keeping only theirs, Exclude ones leaving theirs out; null for an unknown key.</summary>
+        public static T SelectEntity<T>(string dataSourceName, IEntityKey key, ProjectionLookup projection) where T : IEntity
+        {
+            var rules = projection == null ? new List<KeyValuePair<ProjectionMode, string>>() : projection.Projections;
+            var included = rules.Where(r => r.Key == ProjectionMode.Include).Select(r => r.Value).ToList();
+            var excluded = rules.Where(r => r.Key == ProjectionMode.Exclude).Select(r => r.Value).ToList();
+            Func<string, bool> projected = name => (included.Count == 0 || included.Contains(name)) && !excluded.Contains(name);
+            return EntityStore.Run(c => (T)EntityStore.Select(c, typeof(T), Convert.ToInt64(key.KeyValue), projected));
+        }
     }
 }

@@ -30,6 +30,15 @@ namespace VALRELIO.Report.Tests
             Router = new DirectRouter(typeof(Manager.ReleaseController).Assembly);
         }
 
+        private static VALRELIO.ReportServer.ReportServerStandIn reportServer;
+
+        /// <summary>Starts the report server stand-in on the tests' address, once.</summary>
+        public static void StartReportServer()
+        {
+            lock (Router)
+                if (reportServer == null) reportServer = VALRELIO.ReportServer.ReportServerStandIn.Start(VALRELIOConfigurationManager.Get("ReportServerAddress"));
+        }
+
         /// <summary>One request as the host reads it; the answer as the host writes it.</summary>
         public static JObject Call(string action, string method, params object[] data)
         {

@@ -62,10 +62,6 @@ namespace VALRELIO.Report.Manager.Services
             VALRELIO.Runtime.DataObject.Entity.IEntityKey key = new VALRELIO.Runtime.DataObject.Entity.LongKey(METADATA_NAME, versionId);
 
             VALRELIO.Runtime.EntityService.Query.ProjectionLookup pl = new VALRELIO.Runtime.EntityService.Query.ProjectionLookup();
-            // Excluding Version and FileName from the projection affects what callers like
-            // PrivateDown receive, because they read both fields.
-            pl.AddProjection(VALRELIO.Runtime.EntityService.Query.ProjectionMode.Exclude, "", "Version");
-            pl.AddProjection(VALRELIO.Runtime.EntityService.Query.ProjectionMode.Exclude, "", "FileName");
             VALRELIO.Report.Manager.Entities.ReportVersion entity = VALRELIO.Runtime.EntityService.EntityServiceUtils.SelectEntity<VALRELIO.Report.Manager.Entities.ReportVersion>(this.DataSourceName, key, pl);
             if (entity == null)
             {
