@@ -213,7 +213,20 @@ namespace VALRELIO.Runtime.DataObject
     {
         public static readonly MetadataHelper Instance = new MetadataHelper();
 
-        public static IMetadataEngine GetEngine() { throw new NotImplementedException(Pending.Designer); }
+        private static readonly Dictionary<string, IMetadataEngine> engines = new Dictionary<string, IMetadataEngine>();
+
+        /// <summary>The metadata of the MetadataFolder setting, read once for each value of the setting.</summary>
+        public static IMetadataEngine GetEngine()
+        {
+            string folder = VALRELIO.Runtime.Config.VALRELIOConfigurationManager.Get("MetadataFolder");
+            if (string.IsNullOrEmpty(folder)) throw new InvalidOperationException("The MetadataFolder setting is not set");
+            lock (engines)
+            {
+                IMetadataEngine engine;
+                if (!engines.TryGetValue(folder, out engine)) engines[folder] = engine = new XmlMetadataEngine(folder);
+                return engine;
+            }
+        }
 
         public IEnumInfo GetEnumInfo(string fullName) { return GetEngine().TryGetObject<IEnumInfo>(fullName); }
     }
