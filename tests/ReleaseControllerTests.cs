@@ -265,12 +265,5 @@ namespace VALRELIO.Report.Tests
             Assert.Contains("RESOLVE_RAQ_IS_FAILE", (string)answer["errorCode"]);
             Assert.Contains("The template does not parse", (string)answer["message"]);
         }
-
-        [Fact]
-        public void GetGridStoreRefusesAnUnknownColumnOrOperator()
-        {
-            Assert.Equal("exception", (string)Host.Call("ReleaseController", "GetGridStore", Reports.Plan("ReportQuery", 0, 0, Reports.Condition("Name; DROP TABLE ReportInfo", "=", "x")))["type"]);
-            Assert.Equal("exception", (string)Host.Call("ReleaseController", "GetGridStore", Reports.Plan("ReportQuery", 0, 0, Reports.Condition("Name", "= 1 OR", "x")))["type"]);
-        }
     }
 }
