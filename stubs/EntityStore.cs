@@ -305,13 +305,13 @@ namespace VALRELIO.Runtime.Biz.Service
             return entity;
         }
 
-        /// <summary>One row's columns that the projection lets through; references as objects holding their key.</summary>
-        public static IEntity Select(SqliteConnection connection, Type type, long key, Func<string, bool> projected)
+        /// <summary>One row's non-LOB columns; references as objects holding their key.</summary>
+        public static IEntity Select(SqliteConnection connection, Type type, long key)
         {
             var model = EntityModel.For(type);
             var known = Columns(connection, model.Table);
-            var names = model.Properties.Where(p => p.Kind != PropertyKind.List && p.Kind != PropertyKind.Lob && known.Contains(p.Name)
-                && (p.Name == model.Key || projected(p.Name))).Select(p => p.Name).ToList();
+            var names = model.Properties.Where(p => p.Kind != PropertyKind.List && p.Kind != PropertyKind.Lob && known.Contains(p.Name))
+                .Select(p => p.Name).ToList();
             var rows = Rows(connection, "SELECT " + string.Join(", ", names.Select(Quote)) + " FROM " + Quote(model.Table) + " WHERE " + Quote(model.Key) + " = @p0", key);
             if (rows.Count == 0) return null;
             var entity = Create(type);

@@ -307,17 +307,8 @@ namespace VALRELIO.Runtime.Biz.Query
 
 namespace VALRELIO.Runtime.EntityService.Query
 {
-    public enum ProjectionMode { Include, Exclude }
-
-    public class ProjectionLookup
-    {
-        public ProjectionLookup() { Projections = new List<KeyValuePair<ProjectionMode, string>>(); }
-        public List<KeyValuePair<ProjectionMode, string>> Projections { get; private set; }
-        public void AddProjection(ProjectionMode mode, string path, string property)
-        {
-            Projections.Add(new KeyValuePair<ProjectionMode, string>(mode, string.IsNullOrEmpty(path) ? property : path + "." + property));
-        }
-    }
+    /// <summary>Which properties a select reads; src/ asks for no narrowing, so a select reads every non-LOB column.</summary>
+    public class ProjectionLookup { }
 }
 
 namespace VALRELIO.Runtime.EntityService
@@ -338,14 +329,10 @@ namespace VALRELIO.Runtime.EntityService
             EntityStore.Run(c => { EntityStore.ExpandLobs(c, entity, properties ?? new string[0]); return 0; });
         }
 
-        /// <summary>One row's non-LOB columns, Include projections keeping only theirs, Exclude ones leaving theirs out; null for an unknown key.</summary>
+        /// <summary>One row's non-LOB columns; null for an unknown key.</summary>
         public static T SelectEntity<T>(string dataSourceName, IEntityKey key, ProjectionLookup projection) where T : IEntity
         {
-            var rules = projection == null ? new List<KeyValuePair<ProjectionMode, string>>() : projection.Projections;
-            var included = rules.Where(r => r.Key == ProjectionMode.Include).Select(r => r.Value).ToList();
-            var excluded = rules.Where(r => r.Key == ProjectionMode.Exclude).Select(r => r.Value).ToList();
-            Func<string, bool> projected = name => (included.Count == 0 || included.Contains(name)) && !excluded.Contains(name);
-            return EntityStore.Run(c => (T)EntityStore.Select(c, typeof(T), Convert.ToInt64(key.KeyValue), projected));
+            return EntityStore.Run(c => (T)EntityStore.Select(c, typeof(T), Convert.ToInt64(key.KeyValue)));
         }
     }
 }

@@ -25,8 +25,6 @@ namespace VALRELIO.Runtime.WebUI.Direct
                 if (!type.IsAbstract && typeof(Controllers.UIController).IsAssignableFrom(type)) controllers[type.Name] = type;
         }
 
-        public bool HasController(string action) { return controllers.ContainsKey(action); }
-
         /// <summary>One request {"action","method","data","tid"} to one rpc or exception answer.</summary>
         public JObject Route(JObject request)
         {

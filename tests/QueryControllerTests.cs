@@ -24,5 +24,13 @@ namespace VALRELIO.Report.Tests
             var answer = Host.Call("ReleaseController", "ReportEnable2", new long[] { 1 }, true);
             Assert.Equal("exception", (string)answer["type"]);
         }
+
+        [Theory]
+        [InlineData("TestUserListUIController")]
+        [InlineData("TestUserQueryPanelUIController")]
+        public void ThePageControllersResolveWithNoActionsOfTheirOwn(string controller)
+        {
+            Assert.Equal("No action " + controller + ".GetUrl", (string)Host.Call(controller, "GetUrl", 1)["message"]);
+        }
     }
 }
