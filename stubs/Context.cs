@@ -25,7 +25,7 @@ namespace VALRELIO.Runtime.Common.Context
 
         public static RequestContext RequestContext
         {
-            get { return new RequestContext { BizComponentName = Config.VALRELIOConfigurationManager.Get("BizComponentName") ?? "VALRELIO.Report" }; }
+            get { return new RequestContext { BizComponentName = "VALRELIO.Report" }; }
         }
     }
 }

@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Mono.Data.Sqlite;
-using Newtonsoft.Json.Linq;
 using VALRELIO.Runtime.Biz.Query;
 using VALRELIO.Runtime.Config;
 using VALRELIO.Runtime.Core.Databases;
@@ -162,9 +161,6 @@ namespace VALRELIO.Runtime.Biz.Service
         public static object ToDb(object value)
         {
             if (value == null) return DBNull.Value;
-            var token = value as JValue;
-            if (token != null) return ToDb(token.Value);
-            if (value is JToken) throw new ArgumentException("Not a plain value: " + value);
             var item = value as VALRELIOEnum;
             if (item != null) return item.Value;
             var entity = value as IEntity;
@@ -240,7 +236,7 @@ namespace VALRELIO.Runtime.Biz.Service
             if (filter.Property == null || !known.Contains(filter.Property)) throw new ArgumentException("No column " + filter.Property + " to filter on");
             string op = (filter.Operator ?? "=").Trim().ToLowerInvariant();
             if (!Operators.Contains(op)) throw new ArgumentException("Unknown operator " + filter.Operator);
-            object value = filter.Value is JValue ? ((JValue)filter.Value).Value : filter.Value;
+            object value = filter.Value;
             if (value == null)
             {
                 if (op == "=") return Quote(filter.Property) + " IS NULL";
