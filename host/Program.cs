@@ -5,6 +5,7 @@ using System.Configuration;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using VALRELIO.Runtime.Common.Context;
 using VALRELIO.Runtime.Config;
 using VALRELIO.Runtime.WebUI.Direct;
 
@@ -22,6 +23,7 @@ namespace ReportHost
                 if (Array.IndexOf(PathSettings, key) >= 0) value = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, value);
                 VALRELIOConfigurationManager.Set(key, value);
             }
+            DataContextManager.SessionContext = new SessionContext { UserID = VALRELIOConfigurationManager.Get("SessionUserID"), UserName = VALRELIOConfigurationManager.Get("SessionUserName") };
             var router = new DirectRouter(typeof(VALRELIO.Report.Manager.ReleaseController).Assembly);
             using (VALRELIO.ReportServer.ReportServerStandIn.Start(VALRELIOConfigurationManager.Get("ReportServerAddress")))
             {

@@ -41,15 +41,7 @@ namespace VALRELIO.Report
         }
         protected User GetLoginUser()
         {
-            // The session context is read but not used; the user below is always the same fixed
-            // object.
-            var sessionContext = DataContextManager.SessionContext;
-            User user = new User
-            {
-                UserId = 1001,
-                Name = "测试"
-            };
-            return user;
+            return ReportHelper.GetLoginUser();
         }
 
      

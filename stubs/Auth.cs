@@ -34,5 +34,8 @@ namespace VALRELIO.Auth.Permission
     public static class PermissionUtils
     {
         public static void AppendPermissionConditionForRead(string metadataName, Criteria criteria) { }
+
+        /// <summary>Grants all: the platform throws here when the signed-in user may not run the operation.</summary>
+        public static void CheckPermission(string metadataName, string operationName) { }
     }
 }

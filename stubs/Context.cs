@@ -20,7 +20,7 @@ namespace VALRELIO.Runtime.Common.Context
 
     public static class DataContextManager
     {
-        /// <summary>No one signs in here: the session is empty, so callers fall back to their default user.</summary>
+        /// <summary>The signed-in user; the host sets it from its settings, and it is empty until then.</summary>
         public static SessionContext SessionContext { get; set; }
 
         public static RequestContext RequestContext

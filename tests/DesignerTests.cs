@@ -81,8 +81,8 @@ namespace VALRELIO.Report.Tests
             {
                 new { DsId = "q", DsType = "query", FullName = Query, PFullName = (string)null, Properties = "ID;Name;Sex" },
                 new { DsId = "e", DsType = "entity", FullName = User, PFullName = (string)null, Properties = "x.Age;x.Sex;x.TestUserIntrodutions.ComName" },
-                new { DsId = "c", DsType = "childEntity", FullName = Intro, PFullName = User, Properties = "x.ComName" },
-                new { DsId = "s", DsType = "statement", FullName = Statement, PFullName = (string)null, Properties = "x.ID;x.Sex" },
+                new { DsId = "c", DsType = "childEntity", FullName = Intro, PFullName = User, Properties = "x.ComName;x.ReportTestUser.Name" },
+                new { DsId = "s", DsType = "statement", FullName = Statement, PFullName = (string)null, Properties = "x.ID;x.Sex;Name" },
             };
             var semantics = Xml("GetSemanticXmls", new object[] { sets }).Elements("semantic").ToDictionary(s => (string)s.Element("dsId"));
             var props = semantics.ToDictionary(s => s.Key, s => s.Value.Element("props").Elements("prop").ToList());
@@ -97,10 +97,14 @@ namespace VALRELIO.Report.Tests
             Assert.Equal(new[] { "1:男", "0:女" }, props["e"][1].Descendants("enum").Select(e => e.Element("key").Value + ":" + e.Element("value").Value));
             foreach (var p in props["e"]) Assert.Contains("[" + (string)p.Element("name") + "]", sql);
 
-            Assert.EndsWith(" FROM [TestUserIntrodution] T0 WHERE T0.ReportTestUser = @sys_child_entity_f_id", (string)semantics["c"].Element("sql"));
-            Assert.Equal("公司名称", (string)props["c"].Single().Element("value"));
+            sql = (string)semantics["c"].Element("sql");
+            Assert.EndsWith(" FROM [TestUserIntrodution] T0 LEFT JOIN [ReportTestUser] T1 ON T1.ID = T0.ReportTestUser WHERE T0.ReportTestUser = @sys_child_entity_f_id", sql);
+            Assert.Equal(new[] { "公司名称", "报表测试用户_姓名" }, props["c"].Select(p => (string)p.Element("value")));
+            // A linked multilingual column keeps the culture in its name, as the SQL does.
+            foreach (var p in props["c"]) Assert.Contains("[" + (string)p.Element("name") + "]", sql);
 
             Assert.Null(semantics["s"].Element("sql"));
+            // An entry without a "." names no column and is skipped.
             Assert.Equal(new[] { "ID", "Sex" }, props["s"].Select(p => (string)p.Element("name")));
             Assert.Equal(new[] { "id", "fid", "sex", "aaa" }, semantics["s"].Descendants("semanticArg").Select(a => (string)a.Element("name")));
         }
@@ -139,6 +143,15 @@ namespace VALRELIO.Report.Tests
         {
             var answer = Host.Call("QueryController", "GetMetadataPropertyTree", "VALRELIO.Report.Test.NoSuchSql;SelectStatementInfo", "statement");
             Assert.Equal(ReportServiceErrorCode.NOT_FOUND_NAMEDSQL, (string)answer["errorCode"]);
+        }
+
+        [Fact]
+        public void ANamedStatementThatIsNoSelectIsAReportError()
+        {
+            const string update = "VALRELIO.Report.Tests.TestCommandSql;AgeUp";
+            var set = new { DsId = "u", DsType = "statement", FullName = update, Properties = "x.Age" };
+            Assert.Equal(ReportServiceErrorCode.REPORT_GENERIC, (string)Host.Call("QueryController", "GetSemanticXmls", new object[] { new[] { set } })["errorCode"]);
+            Assert.Equal(ReportServiceErrorCode.REPORT_GENERIC, (string)Host.Call("QueryController", "GetMetadataPropertyTree", update, "statement")["errorCode"]);
         }
     }
 }

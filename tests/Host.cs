@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using VALRELIO.Runtime.Common.Context;
 using VALRELIO.Runtime.Config;
 using VALRELIO.Runtime.WebUI.Direct;
 using Xunit;
@@ -27,6 +28,7 @@ namespace VALRELIO.Report.Tests
             VALRELIOConfigurationManager.Set("ReportServerAddress", "http://127.0.0.1:18093/report");
             VALRELIOConfigurationManager.Set("ReportAppName", "ReportServer");
             VALRELIOConfigurationManager.Set("DatabaseType", "Microsoft SQL Server");
+            DataContextManager.SessionContext = new SessionContext { UserID = "1001", UserName = "测试" };
             Router = new DirectRouter(typeof(Manager.ReleaseController).Assembly);
         }
 

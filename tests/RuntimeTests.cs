@@ -9,6 +9,8 @@ using VALRELIO.Report.Biz;
 using VALRELIO.Report.Manager.Entities;
 using VALRELIO.Report.Manager.Services;
 using VALRELIO.Runtime.Biz.Service;
+using VALRELIO.Report.Exceptions;
+using VALRELIO.Runtime.Common.Context;
 using VALRELIO.Runtime.Config;
 using VALRELIO.Runtime.Core.Databases;
 using Xunit;
@@ -119,6 +121,11 @@ namespace VALRELIO.Report.Tests
             VALRELIOConfigurationManager.Set("ReportServerAddress", "http://127.0.0.1:1/report");
             try { Assert.Equal("report_server_not_start", (string)Host.Result("QueryController", "GetUrl", id)); }
             finally { VALRELIOConfigurationManager.Set("ReportServerAddress", address); }
+            // No one signed in: the report is not run as some fixed user.
+            var session = DataContextManager.SessionContext;
+            DataContextManager.SessionContext = null;
+            try { Assert.Equal(ReportServiceErrorCode.REPORT_GENERIC, (string)Host.Call("QueryController", "GetUrl", id)["errorCode"]); }
+            finally { DataContextManager.SessionContext = session; }
         }
 
         private static readonly object[] Plans =

@@ -126,6 +126,7 @@ namespace VALRELIO.Report.Biz {
             foreach (ReportDs rds in reportDses) {
                 // 1.如果是查询模型，找到计划列表中对应的plan并生成QueryParameter对象
                 if (rds.DsType == DsType.query) {
+                    int before = parameterList.Count;
                     StringBuilder sb = new StringBuilder();
                     if (planList != null) {
                         foreach (QueryPlan plan in planList) {
@@ -145,7 +146,7 @@ namespace VALRELIO.Report.Biz {
                         log.WriteSystemLog(LogLevel.Error, m => m("当前报表[{0}]查询出错，参数[{1}]不应该为null", report.Name, "planList"));
                         ThrowHelper.ThrowReportPrintArgErrorException(report.Name, "planList");
                     }
-                    if (parameterList.Count == 0) {
+                    if (parameterList.Count == before) {
                         log.WriteSystemLog(LogLevel.Error, m => m("当前报表[{0}]数据集与参数传递的查询实体[{1}]不匹配", report.Name, sb.ToString()));
                         ThrowHelper.ThrowReportQueryEntityIsNotFoundException(report.Name, sb.ToString());
                     }
@@ -433,6 +434,7 @@ namespace VALRELIO.Report.Biz {
 
         [UIAction]
         public void TestUpdateTree() {
+            VALRELIO.Auth.Permission.PermissionUtils.CheckPermission("VALRELIO.Services.Common.ModuleTree", "UpdateEntity");
             VALRELIO.Services.Common.Services.IModuleTreeService moduleTreeService = VALRELIO.Runtime.Biz.Service.ServiceFactory.GetService<VALRELIO.Services.Common.Services.IModuleTreeService>();
             VALRELIO.Services.Common.Entities.ModuleTree moduleTree = moduleTreeService.GetEntity(10);
             moduleTree.Status = 1;
@@ -441,6 +443,7 @@ namespace VALRELIO.Report.Biz {
 
         [UIAction]
         public void TestDelete() { 
+            VALRELIO.Auth.Permission.PermissionUtils.CheckPermission("VALRELIO.Org.User", "DeleteEntity");
             VALRELIO.Org.Services.IUserService userService = ServiceFactory.GetService< VALRELIO.Org.Services.IUserService>();
             userService.DeleteEntity(new KeyCriteria<long>(0));
         }

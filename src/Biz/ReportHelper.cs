@@ -33,8 +33,7 @@ namespace VALRELIO.Report.Biz
             }
             else
             {
-                user.UserId = 1001;
-                user.Name = "测试";
+                ThrowHelper.ThrowReportException("当前请求没有登录用户", typeof(ReportHelper));
             }
             return user;
         }

@@ -147,17 +147,24 @@ namespace VALRELIO.Report.Biz.Facade.MetadataBuilder {
             semanticModel.SemanticType = DsType.childEntity.Name;
             foreach (string path in propertyArr) {
                 string[] array = path.Split('.');
-                // No length check here, so a path without a '.' throws an index error.
+                if (array.Length < 2) {
+                    ThrowHelper.ThrowReportException("生成semantic时,属性集合中的一个属性【" + path + "】有错。检查元数据里面的属性是否存在", GetType());
+                }
                 string name = array[1];
                 IPropertyInfo info = entity[name];
+                if (info == null) {
+                    ThrowHelper.ThrowReportException("生成semantic时,子实体【" + fullName + "】中不存在属性【" + name + "】。检查元数据里面的属性是否存在", GetType());
+                }
                 Semantic.SemanticProperty semanticProperty = new Semantic.SemanticProperty();
                 if (info is IPersistentPropertyInfo) {
                     GetSemanticProperty(path, info, semanticProperty);
                 } else if (info is ILinkPropertyInfo) {
                     ILinkPropertyInfo linkProperty = (ILinkPropertyInfo)info;
                     IPersistentEntityInfo destEntity = linkProperty.OppositeEntity;
-                    // A link path needs a third segment; with only two segments this throws an
-                    // index error.
+                    // A link path needs a third segment.
+                    if (array.Length < 3) {
+                        ThrowHelper.ThrowReportException("生成semantic时,属性集合中的一个属性【" + path + "】有错。检查元数据里面的属性是否存在", GetType());
+                    }
                     name = array[2];
                     info = destEntity[name];
                     if (info == null) {
@@ -166,12 +173,10 @@ namespace VALRELIO.Report.Biz.Facade.MetadataBuilder {
                     // If the linked property is not persistent, Name and Value stay unset but the
                     // property is still added.
                     if (info is IPersistentPropertyInfo) {
-                        semanticProperty.Name = "root_" + (uint)path.GetHashCode();
+                        semanticProperty.Name = "root_" + (uint)path.GetHashCode() + (info.IsMultilingual ? "_" + SystemInfo.Instance.DefaultCultureKey : "");
                         semanticProperty.Value = GetDisplayValue(linkProperty) + "_" + GetDisplayValue(info);
                     }
                 }
-                // For a plain name that matches neither branch, or a missing one, info may be null
-                // when enums are read here.
                 AddEnums(info, semanticProperty);
                 semanticModel.Properties.Add(semanticProperty);
             }
@@ -222,6 +227,9 @@ namespace VALRELIO.Report.Biz.Facade.MetadataBuilder {
                 } else if (info is ILinkPropertyInfo) {
                     ILinkPropertyInfo linkProperty = (ILinkPropertyInfo)info;
                     IPersistentEntityInfo destEntity = linkProperty.OppositeEntity;
+                    if (array.Length < 3) {
+                        ThrowHelper.ThrowReportException("生成semantic时,属性集合中的一个属性【" + path + "】有错。检查元数据里面的属性是否存在", GetType());
+                    }
                     name = array[2];
                     info = destEntity[name];
                     if (info == null) {
@@ -230,7 +238,7 @@ namespace VALRELIO.Report.Biz.Facade.MetadataBuilder {
                     if (info is IPersistentPropertyInfo) {
                         // Linked values are labelled "link alias_property alias" so two links to
                         // the same target stay distinguishable.
-                        semanticProperty.Name = "root_" + (uint)path.GetHashCode();
+                        semanticProperty.Name = "root_" + (uint)path.GetHashCode() + (info.IsMultilingual ? "_" + SystemInfo.Instance.DefaultCultureKey : "");
                         semanticProperty.Value = GetDisplayValue(linkProperty) + "_" + GetDisplayValue(info);
                     }
                 }

@@ -52,9 +52,12 @@ namespace VALRELIO.Report.Biz.Facade.MetadataBuilder
                         semantic.SemanticArgs.Add(new Semantic.SemanticArg(paramInfo.Name));
                     }
 
-                    // The statement is assumed to be a select; any other kind gives null here and
-                    // the next line throws.
+                    // Only a select statement has a result map to report on.
                     ISelectInfo selectInfo = statementInfo as ISelectInfo;
+                    if (selectInfo == null)
+                    {
+                        ThrowHelper.ThrowReportException("生成semantic时,命名sql【" + dataSet.FullName + "】不是查询语句", GetType());
+                    }
                     string mapName = selectInfo.ResultMap;
                     foreach (IResultMapInfo resultMapInfo in namedSqlInfo.ResultMaps)
                     {
@@ -64,13 +67,12 @@ namespace VALRELIO.Report.Biz.Facade.MetadataBuilder
                             foreach (IResultInfo resultInfo in resultMapInfo.Results)
                             {
                                 // Each selected property is matched on the part after its first
-                                // ".", so "a.b" matches column "b". An entry without a "." throws
-                                // IndexOutOfRange.
+                                // ".", so "a.b" matches column "b". An entry without a "." is skipped.
                                 foreach (string property in properties)
                                 {
                                     string[] app = property.Split(new char[] { '.' });
                                     // A column matched by two selected entries is added twice.
-                                    if (resultInfo.ColumnName == app[1])
+                                    if (app.Length > 1 && resultInfo.ColumnName == app[1])
                                     {
                                         Semantic.SemanticProperty semanticProperty = new Semantic.SemanticProperty();
                                         semanticProperty.Name = resultInfo.ColumnName;
@@ -140,6 +142,10 @@ namespace VALRELIO.Report.Biz.Facade.MetadataBuilder
                     ds.Text = GetDisplayValue(namedSqlInfoResult);
                     ds.Type = VALRELIO.Report.Manager.Entities.DsType.sql.Name;
                     ISelectInfo selectInfo = statementInfo as ISelectInfo;
+                    if (selectInfo == null)
+                    {
+                        ThrowHelper.ThrowReportException("命名sql【" + fullName + "】不是查询语句", GetType());
+                    }
                     string mapName = selectInfo.ResultMap;
                     foreach (IResultMapInfo resultMapInfo in namedSqlInfoResult.ResultMaps)
                     {
