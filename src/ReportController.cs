@@ -55,11 +55,11 @@ namespace VALRELIO.Report
             request.ContentType = "application/x-www-form-urlencoded";
             // GetResponse throws WebException for non-success status codes as well as for network
             // failures.
-            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            StreamReader sr = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
-            body = sr.ReadToEnd();
-            sr.Close();
-            response.Close();
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (StreamReader sr = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8))
+            {
+                body = sr.ReadToEnd();
+            }
             return body;
         }
 

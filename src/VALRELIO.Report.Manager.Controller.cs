@@ -237,7 +237,7 @@ using VALRELIO.Runtime.Serialization.Json;
 		        major = int.Parse(versions[i][0]);
 		        minor = int.Parse(versions[i][1]);
 		        if(major == prMajor){
-			        tmp = (int.Parse(tmp[1]) > minor ? tmp : versions[i]);
+			        tmp = (tmp != null && int.Parse(tmp[1]) > minor ? tmp : versions[i]);
 		        }else if(major > prMajor){
 			        prMajor = major;
 			        tmp = versions[i];

@@ -133,8 +133,8 @@ namespace VALRELIO.Report.Facade.Services
                 {
                     if (item.Contains('='))
                     {
-                        string key = item.Split('=')[0];
-                        string value = item.Split('=')[1];
+                        string key = item.Split(new char[] { '=' }, 2)[0];
+                        string value = item.Split(new char[] { '=' }, 2)[1];
                         dicParam.Add(key, value);
                     }
                 }

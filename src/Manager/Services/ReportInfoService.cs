@@ -454,11 +454,11 @@ namespace VALRELIO.Report.Manager.Services
             myRequest.Timeout = 20000;
             myRequest.Method = "GET";
             myRequest.ContentType = "application/x-www-form-urlencoded";
-            HttpWebResponse response = (HttpWebResponse)myRequest.GetResponse();
-            StreamReader streamReader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-            jsonCol = streamReader.ReadToEnd();
-            streamReader.Close();
-            response.Close();
+            using (HttpWebResponse response = (HttpWebResponse)myRequest.GetResponse())
+            using (StreamReader streamReader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                jsonCol = streamReader.ReadToEnd();
+            }
             return jsonCol;
         }
         #endregion
